@@ -1,6 +1,7 @@
 using System;
 using Microsoft.Win32;
 using System.Windows.Forms;
+using SelectMain;
 
 namespace Viewer.Option
 {
@@ -91,7 +92,12 @@ namespace Viewer.Option
             try
             {
                 encValue = (byte[])mRegstryKey.GetValue(name);
-                Decription(null, encValue, out decValue);
+                if (!Decription(Program.cryptKey, encValue, out decValue)) return false;
+                value = new string(SelectCommon.g_getBytToChr(decValue, SelectCommon.CONV_CHR.CONV_UTF8));
+            }
+            catch
+            {
+                return false;
             }
             finally
             {
@@ -123,7 +129,7 @@ namespace Viewer.Option
             if(cryptKey == null) return false;
             if(encValue == null) return false;
 
-            decValue = null;
+            SelectCommon.g_getDecryption(cryptKey, encValue, ref decValue);
 
             return true;
         }

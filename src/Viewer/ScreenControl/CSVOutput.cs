@@ -59,10 +59,9 @@ namespace Viewer.ScreenControl
         {
             //ファイル表示フォルダの配下の
             //引数で渡されたファイル名をすべて取得する
-            string[] subFiles = Directory.GetFiles(folder, searchPattern);
+            string[] subFiles = Directory.GetFiles(folder, searchPattern, SearchOption.AllDirectories);
             // Appends to whatever the caller's list already holds, without clearing it or skipping
-            // duplicates. Directory.GetFiles searches only the top level of the folder, not
-            // subfolders, so nested files are never added.
+            // duplicates.
             files.AddRange(subFiles);
         }
     }
