@@ -15,11 +15,6 @@ namespace Viewer
     {
         private byte[] Viewer_cryptKey;
 
-        /// <summary>
-        /// オプションの管理
-        /// </summary>
-        private OptionEntityManager mOptionManager;
-
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label lblOption;
         private System.Windows.Forms.Button btnFileSelect;
@@ -41,15 +36,15 @@ namespace Viewer
         /// </summary>
         private void SelectSecureListForm_Load(object sender, EventArgs e)
         {
-            mOptionManager = OptionEntityManager.CreateInstance();
+            OptionEntityManager oManager = OptionEntityManager.CreateInstance();
             OptionEntityIOForRegistory oRegistory = new OptionEntityIOForRegistory(SelectReg.REG_PATH);
-            mOptionManager.RegistReader(eOPTION_KEY.LOG_SPAN, oRegistory.Read);
-            mOptionManager.RegistReader(eOPTION_KEY.LOG_TARGET, oRegistory.Read);
+            oManager.RegistReader(eOPTION_KEY.LOG_SPAN, oRegistory.Read);
+            oManager.RegistReader(eOPTION_KEY.LOG_TARGET, oRegistory.Read);
 
             string strSpan;
             string strTarget;
-            mOptionManager.GetValue(eOPTION_KEY.LOG_SPAN, out strSpan);
-            mOptionManager.GetValue(eOPTION_KEY.LOG_TARGET, out strTarget);
+            oManager.GetValue(eOPTION_KEY.LOG_SPAN, out strSpan);
+            oManager.GetValue(eOPTION_KEY.LOG_TARGET, out strTarget);
             lblOption.Text = string.Format("ログ期間：{0}　ログ対象：{1}", strSpan, strTarget);
         }
 
