@@ -18,8 +18,10 @@ public static class USBReg
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "Registry part.")]
     public static int GetStartValue()
     {
-        RegistryKey oUsbReg = GetRegTarget();
-        return int.Parse(oUsbReg.GetValue("Start").ToString());
+        using (RegistryKey oUsbReg = GetRegTarget())
+        {
+            return int.Parse(oUsbReg.GetValue("Start").ToString());
+        }
     }
 
     /// <summary>
@@ -29,8 +31,10 @@ public static class USBReg
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "Registry part.")]
     public static void GetStartValue(int intValue)
     {
-        RegistryKey oUsbReg = GetRegTarget();
-        oUsbReg.SetValue("Start", intValue);
+        using (RegistryKey oUsbReg = GetRegTarget())
+        {
+            oUsbReg.SetValue("Start", intValue);
+        }
     }
 
     /// <summary>
@@ -42,11 +46,13 @@ public static class USBReg
         oRegValue = Registry.LocalMachine.OpenSubKey(REAL_REG_PATH, true);
         if (oRegValue != null)
         {
+            oRegValue.Close();
             return 1;//制定値
         }
         oRegValue = Registry.LocalMachine.OpenSubKey(FAKE_REG_PATH, true);
         if (oRegValue != null)
         {
+            oRegValue.Close();
             return 0;//制定値
         }
         return -1;//デフォルト値

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.Windows.Forms;
 using Viewer.ScreenControl;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace Viewer.Tests
     public class ScreenControlTests
     {
         [Fact]
-        public void 年月日と年月の入力をチェックする()
+        public void 年月日と年月の入力とチェックボックスをチェックする()
         {
             CheckSetting check = new CheckSetting();
             Assert.Equal(new[] { "2024/01/05", "True" }, check.chkMainDataTime("2024/1/5"));
@@ -18,6 +19,12 @@ namespace Viewer.Tests
             Assert.Equal(new[] { "2024/01", "True" }, check.ChkSubDateTime("2024年01月"));
             Assert.Equal("True", check.ChkSubDateTime("年 月")[1]);
             Assert.Equal("False", check.ChkSubDateTime("2024/1")[1]);
+            Assert.Equal("False", check.ChkSubDateTime("2024年13月")[1]);
+
+            CheckBox[] arrChk = { new CheckBox { Checked = true }, new CheckBox() };
+            Assert.Same(arrChk[1], check.chkChecked(arrChk));
+            arrChk[1].Checked = true;
+            Assert.Null(check.chkChecked(arrChk));
         }
 
         [Fact]

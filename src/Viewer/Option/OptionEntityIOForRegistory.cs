@@ -34,7 +34,7 @@ namespace Viewer.Option
             //レジストリの参照ハンドラ取得
             try
             {
-                mRegstryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(mRegstrySubKey, true);
+                mRegstryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(mRegstrySubKey);
             }
             catch (ArgumentNullException e)
             {

@@ -45,9 +45,8 @@ namespace Viewer.ScreenControl
             DateTime dtmDate = new DateTime();
             string[] Day = new string[2];
             string strChkDate = Data.Replace(" ", "");
-            if (strChkDate.Length == 8)
+            if (strChkDate.Length == 8 && DateTime.TryParse(Data, out dtmDate))
             {
-                dtmDate = DateTime.Parse(Data);
                 Day[0] = dtmDate.ToString("yyyy/MM");
                 Day[1] = true.ToString();
             }
@@ -83,7 +82,7 @@ namespace Viewer.ScreenControl
         /// 配列内にチェックがないチェックボックスがあるかチェック
         /// </summary>
         /// <param name="arrChk">対象チェックボックス配列</param>
-        /// <returns>最初のチェックがないチェックボックス</returns>
+        /// <returns>最初のチェックがないチェックボックス（すべてチェック済みの場合はnull）</returns>
         public CheckBox chkChecked(CheckBox[] arrChk)
         {
             int intChk = -1;
@@ -96,7 +95,7 @@ namespace Viewer.ScreenControl
                     break;
                 }
             }
-            return arrChk[intChk];
+            return intChk < 0 ? null : arrChk[intChk];
         }
         /// <summary>
         /// TrueFalse配列内にチェックがないチェックボックスがあるかチェック
