@@ -29,7 +29,7 @@ public static class USBReg
     /// </summary>
     /// <param name="intValue">USBSTORドライバの開始方法を示す設定値</param>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "Registry part.")]
-    public static void GetStartValue(int intValue)
+    public static void SetStartValue(int intValue)
     {
         using (RegistryKey oUsbReg = GetRegTarget())
         {

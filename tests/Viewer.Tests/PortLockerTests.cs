@@ -37,7 +37,7 @@ namespace Viewer.Tests
             }
             Assert.Equal(1, USBReg.IsRealUSBSTOR());
             Assert.Equal(3, USBReg.GetStartValue());
-            USBReg.GetStartValue(4);
+            USBReg.SetStartValue(4);
 
             Assert.True(USBReg.RegChangingRealFake(false));
             Assert.Equal(0, USBReg.IsRealUSBSTOR());
