@@ -132,7 +132,7 @@ namespace SelectMain
             string strPass = string.Empty;
             try
             {
-                bytPass = SelectReg.getPork();
+                bytPass = SelectReg.getEncPassWord();
                 if (bytPass == null)
                 {
                     result = ChkPassWord.PW_ACQUISITION_ERROR;

@@ -21,7 +21,7 @@ namespace SelectMain
         /// 暗号化されたインストールパスワードを取得する
         /// </summary>
         /// <returns>暗号化されたパスワード（キーまたは値がない場合はnull）</returns>
-        public static byte[] getPork()
+        public static byte[] getEncPassWord()
         {
             using (RegistryKey oRegValue = Registry.LocalMachine.OpenSubKey(REG_PATH))
             {
