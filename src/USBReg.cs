@@ -42,8 +42,7 @@ public static class USBReg
     /// </summary>
     public static int IsRealUSBSTOR()
     {
-        RegistryKey oRegValue = null;
-        oRegValue = Registry.LocalMachine.OpenSubKey(REAL_REG_PATH, true);
+        RegistryKey oRegValue = Registry.LocalMachine.OpenSubKey(REAL_REG_PATH, true);
         if (oRegValue != null)
         {
             oRegValue.Close();
@@ -60,8 +59,7 @@ public static class USBReg
     
     private static RegistryKey GetRegTarget()
     {
-        RegistryKey oRegValue = null;
-        oRegValue = Registry.LocalMachine.OpenSubKey(REAL_REG_PATH, true);
+        RegistryKey oRegValue = Registry.LocalMachine.OpenSubKey(REAL_REG_PATH, true);
         if (oRegValue == null)
         {
             oRegValue = Registry.LocalMachine.OpenSubKey(FAKE_REG_PATH, true);
@@ -103,8 +101,7 @@ public static class USBReg
         foreach (string vName in vNames)
         {
             RegistryValueKind vKind = keySRC.GetValueKind(vName);
-            object value = null;
-            value = keySRC.GetValue(vName);
+            object value = keySRC.GetValue(vName);
             if (value != null)
                 keyDEST.SetValue(vName, value, vKind);
         }

@@ -191,7 +191,7 @@ namespace SelectMain
             {
                 bnlChk = false;
             }
-            if (strPass.CompareTo(txtPassWord.Text.ToString()) != 0)
+            if (strPass.CompareTo(txtPassWord.Text) != 0)
             {
                 bnlChk = false;
             }

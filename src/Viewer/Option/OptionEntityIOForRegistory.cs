@@ -38,15 +38,13 @@ namespace Viewer.Option
             }
             catch (ArgumentNullException e)
             {
-                string strMsg = e.Message;
-                MessageBox.Show(strMsg, "class OptionEntityIOForRegistory[ArgumentNullException]", 
+                MessageBox.Show(e.Message, "class OptionEntityIOForRegistory[ArgumentNullException]", 
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 mRegstryKey = null;
             }
             catch (ArgumentException e)
             {
-                string strMsg = e.Message;
-                MessageBox.Show(strMsg, "class OptionEntityIOForRegistory[ArgumentException]",
+                MessageBox.Show(e.Message, "class OptionEntityIOForRegistory[ArgumentException]",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 mRegstryKey = null;
             }

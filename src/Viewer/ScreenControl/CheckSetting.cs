@@ -22,8 +22,7 @@ namespace Viewer.ScreenControl
 
             if (strChkDate == "年月日")
             {
-                Data = "";
-                Day[0] = Data;
+                Day[0] = "";
                 Day[1] = bnlResult.ToString();
             }
             else
@@ -52,7 +51,6 @@ namespace Viewer.ScreenControl
             }
             else if (strChkDate == "年月")
             {
-                Data = "";
                 Day[1] = true.ToString();
             }
             else
