@@ -65,7 +65,7 @@ namespace Viewer.Option
         }
         ~OptionEntity()
         {
-            UnResistReader();
+            UnRegistReader();
             UnRegistWriter();
         }
 
@@ -134,7 +134,7 @@ namespace Viewer.Option
         /// <summary>
         /// 入出力デリゲータの解除
         /// </summary>
-        private void UnResistReader()
+        private void UnRegistReader()
         {
             mIOReader = null;
         }
