@@ -15,7 +15,6 @@ public static class USBReg
     /// Startの値を取得する
     /// </summary>
     /// <returns>USBSTORドライバの開始方法を示す設定値</returns>
-    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "Registry part.")]
     public static int GetStartValue()
     {
         using (RegistryKey oUsbReg = GetRegTarget())
@@ -28,7 +27,6 @@ public static class USBReg
     /// Startの値を設定する
     /// </summary>
     /// <param name="intValue">USBSTORドライバの開始方法を示す設定値</param>
-    [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:DisposeObjectsBeforeLosingScope", Justification = "Registry part.")]
     public static void SetStartValue(int intValue)
     {
         using (RegistryKey oUsbReg = GetRegTarget())
